@@ -1,0 +1,84 @@
+using System;
+using Autodesk.Revit.DB;
+using RestSharp.Serializers.NewtonsoftJson;
+using VelroNix.Model.Auth;
+using VelroNix.Model.Obras;
+using VelroNix.Model.Projetos;
+using VelroNix.Model.Caldadex;
+using VelroNix.Model.UnidadeConstrutivas;
+
+namespace VelroNix.Model;
+
+public static class RepositoryContext
+{
+    private static string _tenant;
+    private static string _user;
+    private static string _password;
+    private static string _allAddInPath;
+
+    public static Autodesk.Revit.DB.Document Document;
+    private static string AddInPath => $"{_allAddInPath}/VelroNix";
+
+    private static readonly Lazy<VelroNix.Model.Projetos.TodosProjetos> TodosProjetosLazy =
+        new Lazy<VelroNix.Model.Projetos.TodosProjetos>(() => new VelroNix.Model.Projetos.TodosProjetos(AddInPath));
+
+    public static VelroNix.Model.Projetos.TodosProjetos TodosProjetos => TodosProjetosLazy.Value;
+    
+    private static readonly Lazy<VersaoRepository> VersaoRepositoryLazy =
+        new Lazy<VersaoRepository>(() => new VersaoRepository(AddInPath));
+
+    public static VersaoRepository VersaoRepository => VersaoRepositoryLazy.Value;
+
+
+    public class ConfigAuth
+    {
+        public string Tenant { get; set; } 
+        public string User { get; set; } 
+        public string Password { get; set; } 
+    }
+    
+    public class Config : ConfigAuth
+    {
+        public string AddInPath { get; set; }
+    }
+
+    public static void Configure(Config config)
+    {
+        _tenant = config.Tenant;
+        _user = config.User;
+        _password = config.Password;
+        _allAddInPath = config.AddInPath;
+    }
+
+    public static void Configure(ConfigAuth config)
+    {
+        _tenant = config.Tenant;
+        _user = config.User;
+        _password = config.Password;
+    }
+
+    public static void ConfigureDocument(Autodesk.Revit.DB.Document document)
+    {
+        Document = document;
+    }
+
+    private static  RestSharp.IRestClient CaldadexClient()
+    {
+        return 
+            new RestSharp.RestClient
+            {
+                Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(_user, _password),
+                BaseUrl = new Uri($"https://api.caldadex.com.br/{_tenant}/public/api/")
+            }.UseNewtonsoftJson();
+    }
+    
+    public static TodasObras TodasObras =>
+        new TodasObras(CaldadexClient());
+
+    public static TodasUnidadesConstrutivas TodasUnidadesConstrutivas =>
+        new TodasUnidadesConstrutivas(CaldadexClient());
+    
+    public static AuthenticatorRepository AuthenticatorRepository =>
+        new AuthenticatorRepository(TodasObras);
+
+}

@@ -1,0 +1,6 @@
+namespace VelroNix.Model.Caldadex;
+
+public class ResultSetMetadata
+{
+    public int Count { get; set; }
+}

@@ -1,0 +1,18 @@
+using VelroNix.Revit.RevitAdapters;
+using System.Windows;
+
+
+namespace VelroNix.Revit.Helper
+{
+    public partial class Viewer : Window
+    {
+        public Viewer(string address)
+        {
+            InitializeComponent();
+
+            var cefSharpBrowserAdapter = new CefSharpBrowserAdapter(Browser, address);
+
+            cefSharpBrowserAdapter.ConfiguraBrowser();
+        }
+    }
+}

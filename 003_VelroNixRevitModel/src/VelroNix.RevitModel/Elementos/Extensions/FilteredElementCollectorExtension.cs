@@ -1,0 +1,35 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using VelroNix.RevitModel.Parametros;
+using System.Collections.Generic;
+
+namespace VelroNix.RevitModel.Elementos.Extensions
+{
+    public static class FilteredElementCollectorExtension
+    {
+        public static FilteredElementCollector WithFilter(this FilteredElementCollector filteredElementCollector, int idCategoria, IEnumerable<Filtro> filtros, Document document)
+        {
+            filtros.Select(filtro =>
+            {
+                var parameters = UmParameterCom(idCategoria, filtro.IdParametroDoFiltro, document);
+                var firstOrDefault = parameters.FirstOrDefault();
+
+                if (firstOrDefault != null)
+                {
+                    return ParameterFilterFactory.Create(filtro, firstOrDefault, document, parameters);
+                }
+                return null;
+            }).Where(filtro => filtro != null).ToList().ForEach(elementParameterFilter =>
+                {
+                    filteredElementCollector.WherePasses(elementParameterFilter);
+                });
+
+            return filteredElementCollector;
+        }
+
+        private static HashSet<Parameter> UmParameterCom(int idCategoria, int idParametroDoFiltro, Document document)
+        {
+            return new TodosParametros(document, new TodosElementos(document)).OpcoesParaParametroDoTipoElementId(idCategoria, idParametroDoFiltro);
+        }
+    }
+}

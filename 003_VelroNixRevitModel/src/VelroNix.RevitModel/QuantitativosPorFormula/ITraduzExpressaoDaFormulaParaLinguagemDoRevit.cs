@@ -1,0 +1,7 @@
+namespace VelroNix.RevitModel.QuantitativosPorFormula
+{
+    public interface ITraduzExpressaoDaFormulaParaLinguagemDoRevit
+    {
+        FormulaModel Executa(FormulaModel formula);
+    }
+}

@@ -1,0 +1,33 @@
+using Autodesk.Revit.DB;
+using VelroNix.RevitModel;
+
+namespace VelroNix.RevitModel.RevitAdapters
+{
+    public class UnitUtilsAdapter
+    {
+        private readonly Parameter _parameter;
+
+        public UnitUtilsAdapter(Parameter parameter)
+        {
+            _parameter = parameter;
+        }
+
+        /// <summary>
+        /// Realiza a convers?o dos valores internos do Revit (armazenado em p?s) para decimal.
+        /// </summary>
+        public decimal ConverteValoresInternosDecimal()
+        {
+            var valor = UnitUtils.ConvertFromInternalUnits(_parameter.AsDouble(), _parameter.GetUnitTypeId());
+            return (decimal)valor;
+        }
+
+        /// <summary>
+        /// Realiza a conversão do valor informado para as unidades internas do Revit (armazenado em pés).
+        /// </summary>
+        /// <returns>Valor convertido.</returns>
+        public double ConverteValoresInternosDouble(double valor)
+        {
+            return UnitUtils.ConvertToInternalUnits(valor, _parameter.GetUnitTypeId());
+        }
+    }
+}
