@@ -22,7 +22,7 @@ namespace VelroNix.RevitModel.QuantitativosPorFormula
                 .Select(parametro => parametro)
                 .ToDictionary(
                     parametro => parametro.Key,
-                    parametro => RemoveCaracteresEspeciais(RemoveAcentuacao(parametro.Value.ToString().ToLower().AddUnderscores())));
+                    parametro => StringExtension.RemoveCaracteresEspeciais(StringExtension.RemoveAcentuacao(parametro.Value.ToString().ToLower().AddUnderscores())));
 
         [JsonIgnore]
         public string ExpressaoMatematicaTraduzida =>
