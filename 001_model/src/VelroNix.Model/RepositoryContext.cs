@@ -15,6 +15,7 @@ public static class RepositoryContext
     private static string _user;
     private static string _password;
     private static string _allAddInPath;
+    private static string _apiUrl;
 
     public static Autodesk.Revit.DB.Document Document;
     private static string AddInPath => $"{_allAddInPath}/VelroNix";
@@ -40,6 +41,7 @@ public static class RepositoryContext
     public class Config : ConfigAuth
     {
         public string AddInPath { get; set; }
+        public string ApiUrl { get; set; } = "https://api.caldadex.com.br";
     }
 
     public static void Configure(Config config)
@@ -48,6 +50,7 @@ public static class RepositoryContext
         _user = config.User;
         _password = config.Password;
         _allAddInPath = config.AddInPath;
+        _apiUrl = config.ApiUrl;
     }
 
     public static void Configure(ConfigAuth config)
@@ -68,7 +71,7 @@ public static class RepositoryContext
             new RestSharp.RestClient
             {
                 Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(_user, _password),
-                BaseUrl = new Uri($"https://api.caldadex.com.br/{_tenant}/public/api/")
+                BaseUrl = new Uri($"{_apiUrl}/{_tenant}/public/api/")
             }.UseNewtonsoftJson();
     }
     
