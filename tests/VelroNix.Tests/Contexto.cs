@@ -26,3 +26,37 @@ namespace VelroNix.Tests
         }
     }
 }
+
+namespace VelroNix.Tests
+{
+    /// <summary>Runs an action as on Revit's UI thread: the add-in's async void continuations run here until none is left.</summary>
+    public class UiThread : System.Threading.SynchronizationContext
+    {
+        private readonly System.Collections.Concurrent.BlockingCollection<Action> _fila = new System.Collections.Concurrent.BlockingCollection<Action>();
+        private int _pendentes;
+
+        public override void Post(System.Threading.SendOrPostCallback d, object state) => _fila.Add(() => d(state));
+        public override void OperationStarted() => _pendentes++;
+        public override void OperationCompleted() => _pendentes--;
+
+        public static void Run(Action acao)
+        {
+            var anterior = Current;
+            var uiThread = new UiThread();
+            SetSynchronizationContext(uiThread);
+            try
+            {
+                acao();
+                while (uiThread._pendentes > 0)
+                {
+                    if (!uiThread._fila.TryTake(out var continuacao, 30000)) throw new TimeoutException();
+                    continuacao();
+                }
+            }
+            finally
+            {
+                SetSynchronizationContext(anterior);
+            }
+        }
+    }
+}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace VelroNix.Tests
@@ -35,6 +36,9 @@ namespace VelroNix.Tests
             document.Add(new Element(430, "Linha", linhas, Metros(Comprimento, "Comprimento", 2))).OwnerViewId = view.Id;
             return document;
         }
+
+        public static Dictionary<string, object> Filtro(int parametroId, string operador, object valor) =>
+            new Dictionary<string, object> { ["parametroId"] = parametroId, ["operador"] = operador, ["valor"] = valor };
 
         private static Category Categoria(Document document, int id, string nome)
         {

@@ -30,9 +30,6 @@ namespace VelroNix.Tests
 
         private static string[] Nomes(string json) => JArray.Parse(json).Select(item => (string)item["nome"]).OrderBy(nome => nome, System.StringComparer.Ordinal).ToArray();
 
-        private static Dictionary<string, object> Filtro(int parametroId, string operador, object valor) =>
-            new Dictionary<string, object> { ["parametroId"] = parametroId, ["operador"] = operador, ["valor"] = valor };
-
         private static Dictionary<string, object> Formula(string expressao, Dictionary<string, object> parametros) =>
             new Dictionary<string, object> { ["Expressao"] = expressao, ["CategoriaId"] = Paredes, ["Parametros"] = parametros };
 

@@ -62,7 +62,8 @@ namespace VelroNix.Revit
                 Tenant = Properties.Settings.Default.Tenant,
                 User = Properties.Settings.Default.Usuario,
                 Password = Properties.Settings.Default.Senha,
-                AddInPath = application.ControlledApplication.AllUsersAddinsLocation
+                AddInPath = application.ControlledApplication.AllUsersAddinsLocation,
+                ApiUrl = Properties.Settings.Default.CaldadexApi
             } );
         }
 

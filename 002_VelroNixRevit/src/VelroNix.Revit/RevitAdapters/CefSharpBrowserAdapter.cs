@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Threading;
 using VelroNix.Model.Projetos;
 using VelroNix.Model;
-using VelroNix.RevitModel.Filtros;
 using Properties = VelroNix.Revit.Properties;
 
 namespace VelroNix.Revit.RevitAdapters

@@ -59,5 +59,16 @@ namespace VelroNix.Revit.Properties
                 this["Senha"] = value;
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://api.caldadex.com.br")]
+        public string CaldadexApi
+        {
+            get
+            {
+                return ((string)(this["CaldadexApi"]));
+            }
+        }
     }
 }

@@ -1,0 +1,32 @@
+using System.Windows.Forms;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using VelroNix.Revit.Helper;
+
+namespace VelroNix.Revit.Components
+{
+    [Transaction( TransactionMode.Manual )]
+    public class LoginCommand : IExternalCommand
+    {
+        public Result Execute( ExternalCommandData commandData, ref string message, ElementSet elements )
+        {
+            if( new LoginForm().ShowDialog() == DialogResult.OK )
+                WindowsManager.HandleButtonVisibility();
+
+            return Result.Succeeded;
+        }
+    }
+
+    [Transaction( TransactionMode.Manual )]
+    public class LogoutCommand : IExternalCommand
+    {
+        public Result Execute( ExternalCommandData commandData, ref string message, ElementSet elements )
+        {
+            Authenticator.LogOut();
+            WindowsManager.HandleButtonVisibility();
+
+            return Result.Succeeded;
+        }
+    }
+}
