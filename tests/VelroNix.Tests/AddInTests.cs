@@ -32,6 +32,7 @@ namespace VelroNix.Tests
             Directory.CreateDirectory(Path.Combine(Contexto.AddInsPath, "VelroNix"));
             File.WriteAllText(Path.Combine(Contexto.AddInsPath, "VelroNix", "versao.txt"), "2.0.1");
             Authenticator.LogOut();
+            RepositoryContext.TodosProjetos.CarregaProjetoAtual(Guid.NewGuid().ToString()).Wait(); // as in a new Revit session: no document, no project
             new App().OnStartup(_application);
         }
 
@@ -40,10 +41,19 @@ namespace VelroNix.Tests
 
         private void Abre(Document document) => UiThread.Run(() => _application.ControlledApplication.OpenDocument(document));
 
+        private static Dictionary<string, bool> Visiveis(bool login, bool logout, bool vincular, bool desvincular) =>
+            new Dictionary<string, bool> { ["Login"] = login, ["Logout"] = logout, ["Vincular projeto"] = vincular, ["Desvincular projeto"] = desvincular };
+
+        private static void Vincula(Document documento, int obraId) =>
+            RepositoryContext.TodosProjetos.SalvaProjetoAtual(new Projeto
+            {
+                Titulo = documento.Title, Obra = new Obra { Id = obraId, Nome = "Obra " + obraId }, UnidadeConstrutiva = new UnidadeConstrutiva { Id = obraId * 10, Nome = "Bloco A" }
+            }).Wait();
+
         [Fact]
         public void OnStartup_cria_a_ribbon_de_quem_nao_entrou()
         {
-            Assert.Equal(new Dictionary<string, bool> { ["Login"] = true, ["Logout"] = false }, Ribbon());
+            Assert.Equal(Visiveis(login: true, logout: false, vincular: false, desvincular: false), Ribbon());
         }
 
         [Fact]
@@ -58,31 +68,37 @@ namespace VelroNix.Tests
             Assert.False(Authenticator.IsAuthenticate());
             await Authenticator.LogIn("construtora", "ana", "senha123");
             WindowsManager.HandleButtonVisibility();
-            Assert.Equal(new Dictionary<string, bool> { ["Login"] = false, ["Logout"] = true }, Ribbon());
+            Assert.Equal(Visiveis(login: false, logout: true, vincular: true, desvincular: false), Ribbon());
 
             new LogoutCommand().Execute(null, ref mensagem, null);
-            Assert.Equal(new Dictionary<string, bool> { ["Login"] = true, ["Logout"] = false }, Ribbon());
+            Assert.Equal(Visiveis(login: true, logout: false, vincular: false, desvincular: false), Ribbon());
         }
 
         [Fact]
-        public void Documento_aberto_carrega_seu_projeto_vinculado_e_a_versao()
+        public void Documento_vinculado_abre_com_seu_projeto_e_a_versao_e_desvincular_deixa_os_outros()
         {
             var documento = Cria("doc-vinculado");
-            Abre(Cria("doc-outro"));
+            var outro = Cria("doc-outro");
+            Abre(outro);
             Assert.False(RepositoryContext.TodosProjetos.HasProjetoAtual);
+            Vincula(outro, 102);
             Abre(documento);
-            RepositoryContext.TodosProjetos.SalvaProjetoAtual(new Projeto
-            {
-                Titulo = documento.Title, Obra = new Obra { Id = 101, Nome = "Residencial Jardim" }, UnidadeConstrutiva = new UnidadeConstrutiva { Id = 1011, Nome = "Bloco A" }
-            }).Wait();
+            Vincula(documento, 101);
 
-            Abre(Cria("doc-outro"));
+            Abre(outro);
             Abre(documento);
 
             var projeto = RepositoryContext.TodosProjetos.ProjetoAtual;
             Assert.Same(documento, RepositoryContext.Document);
-            Assert.Equal(("Edifício Teste", "Residencial Jardim", "Bloco A"), (projeto.Titulo, projeto.Obra.Nome, projeto.UnidadeConstrutiva.Nome));
+            Assert.Equal(("Edifício Teste", 101, 1010), (projeto.Titulo, projeto.Obra.Id, projeto.UnidadeConstrutiva.Id));
             Assert.Equal("2.0.1", RepositoryContext.VersaoRepository.VersaoAtual);
+            Assert.Equal(Visiveis(login: true, logout: false, vincular: false, desvincular: true), Ribbon());
+
+            var mensagem = "";
+            UiThread.Run(() => new DesvincularProjetoCommand().Execute(null, ref mensagem, null));
+            Assert.Equal(Visiveis(login: true, logout: false, vincular: false, desvincular: false), Ribbon());
+            Abre(outro);
+            Assert.Equal(102, RepositoryContext.TodosProjetos.ProjetoAtual.Obra.Id);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
+using System;
 using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using VelroNix.Model;
 using VelroNix.Revit.Helper;
 
 namespace VelroNix.Revit.Components
@@ -27,6 +29,43 @@ namespace VelroNix.Revit.Components
             WindowsManager.HandleButtonVisibility();
 
             return Result.Succeeded;
+        }
+    }
+
+    [Transaction( TransactionMode.Manual )]
+    public class VincularProjetoCommand : IExternalCommand
+    {
+        public Result Execute( ExternalCommandData commandData, ref string message, ElementSet elements )
+        {
+            if( new VincularProjetoForm().ShowDialog() == DialogResult.OK )
+                WindowsManager.HandleButtonVisibility();
+
+            return Result.Succeeded;
+        }
+    }
+
+    [Transaction( TransactionMode.Manual )]
+    public class DesvincularProjetoCommand : IExternalCommand
+    {
+        public Result Execute( ExternalCommandData commandData, ref string message, ElementSet elements )
+        {
+            Desvincula();
+
+            return Result.Succeeded;
+        }
+
+        private static async void Desvincula()
+        {
+            try
+            {
+                await RepositoryContext.TodosProjetos.DeletaProjetoAtual();
+
+                WindowsManager.HandleButtonVisibility();
+            }
+            catch( Exception e )
+            {
+                HandlerException.Handle( e );
+            }
         }
     }
 }

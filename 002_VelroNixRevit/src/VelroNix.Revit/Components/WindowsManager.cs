@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using Autodesk.Revit.UI;
+using VelroNix.Model;
 using VelroNix.Revit.Helper;
 
 namespace VelroNix.Revit.Components
@@ -11,6 +12,8 @@ namespace VelroNix.Revit.Components
 
         private static PushButton _login;
         private static PushButton _logout;
+        private static PushButton _vincularProjeto;
+        private static PushButton _desvincularProjeto;
 
         public static void CreateRibbon( UIControlledApplication application )
         {
@@ -19,6 +22,8 @@ namespace VelroNix.Revit.Components
 
             _login = CriaBotao( panel, "Login", typeof( LoginCommand ) );
             _logout = CriaBotao( panel, "Logout", typeof( LogoutCommand ) );
+            _vincularProjeto = CriaBotao( panel, "Vincular projeto", typeof( VincularProjetoCommand ) );
+            _desvincularProjeto = CriaBotao( panel, "Desvincular projeto", typeof( DesvincularProjetoCommand ) );
 
             HandleButtonVisibility();
         }
@@ -26,9 +31,12 @@ namespace VelroNix.Revit.Components
         public static void HandleButtonVisibility()
         {
             var autenticado = Authenticator.IsAuthenticate();
+            var vinculado = RepositoryContext.TodosProjetos.HasProjetoAtual;
 
             _login.Visible = !autenticado;
             _logout.Visible = autenticado;
+            _vincularProjeto.Visible = autenticado && !vinculado;
+            _desvincularProjeto.Visible = vinculado;
         }
 
         private static PushButton CriaBotao( RibbonPanel panel, string texto, Type comando )
