@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
@@ -41,8 +42,8 @@ namespace VelroNix.Tests
 
         private void Abre(Document document) => UiThread.Run(() => _application.ControlledApplication.OpenDocument(document));
 
-        private static Dictionary<string, bool> Visiveis(bool login, bool logout, bool vincular, bool desvincular) =>
-            new Dictionary<string, bool> { ["Login"] = login, ["Logout"] = logout, ["Vincular projeto"] = vincular, ["Desvincular projeto"] = desvincular };
+        private static Dictionary<string, bool> Visiveis(bool login, bool logout, bool vincular, bool desvincular, bool orcamento = false) =>
+            new Dictionary<string, bool> { ["Login"] = login, ["Logout"] = logout, ["Vincular projeto"] = vincular, ["Desvincular projeto"] = desvincular, ["Orçamento"] = orcamento };
 
         private static void Vincula(Document documento, int obraId) =>
             RepositoryContext.TodosProjetos.SalvaProjetoAtual(new Projeto
@@ -57,7 +58,7 @@ namespace VelroNix.Tests
         }
 
         [Fact]
-        public async Task Login_pela_api_mostra_logout_e_logout_volta_ao_login()
+        public async Task Login_pela_api_mostra_logout_vincular_e_orcamento_e_logout_os_esconde()
         {
             using var api = new CaldadexApiServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "caldadex.json"), Contexto.PortaLivre());
             api.Start();
@@ -69,9 +70,13 @@ namespace VelroNix.Tests
             await Authenticator.LogIn("construtora", "ana", "senha123");
             WindowsManager.HandleButtonVisibility();
             Assert.Equal(Visiveis(login: false, logout: true, vincular: true, desvincular: false), Ribbon());
+            Abre(Cria("doc-orcamento"));
+            Vincula(RepositoryContext.Document, 101);
+            WindowsManager.HandleButtonVisibility();
+            Assert.Equal(Visiveis(login: false, logout: true, vincular: false, desvincular: true, orcamento: true), Ribbon());
 
             new LogoutCommand().Execute(null, ref mensagem, null);
-            Assert.Equal(Visiveis(login: true, logout: false, vincular: false, desvincular: false), Ribbon());
+            Assert.Equal(Visiveis(login: true, logout: false, vincular: false, desvincular: true), Ribbon());
         }
 
         [Fact]
@@ -121,6 +126,18 @@ namespace VelroNix.Tests
             Assert.Equal(new[] { Paredes, Pisos }, filtros.Select(filtro => filtro.GetCategories().Single().IntegerValue));
             Assert.Equal(new[] { 402 }, OcultosPor(documento, filtros[0], Paredes));
             Assert.Empty(OcultosPor(documento, filtros[1], Pisos));
+        }
+
+        [Fact]
+        public void Pagina_do_orcamento_embutida_chama_o_que_os_adapters_tem()
+        {
+            using var pagina = new StreamReader(typeof(App).Assembly.GetManifestResourceStream("VelroNix.Revit.Resources.frontend.index.html"));
+
+            var chamadas = Regex.Matches(pagina.ReadToEnd(), @"revit(Repository|View)\.(\w)(\w+)\(").Cast<Match>().ToList();
+
+            Assert.Equal(4, chamadas.Count);
+            Assert.All(chamadas, chamada => Assert.NotNull((chamada.Groups[1].Value == "View" ? typeof(RevitViewAdapter) : typeof(RevitFrontendRepositoryAdapter))
+                .GetMethod(chamada.Groups[2].Value.ToUpper() + chamada.Groups[3].Value)));
         }
 
         private static IEnumerable<int> OcultosPor(Document documento, ParameterFilterElement filtro, int categoria) =>

@@ -68,4 +68,15 @@ namespace VelroNix.Revit.Components
             }
         }
     }
+
+    [Transaction( TransactionMode.Manual )]
+    public class OrcamentoCommand : IExternalCommand
+    {
+        public Result Execute( ExternalCommandData commandData, ref string message, ElementSet elements )
+        {
+            new Viewer( "orcamento" ).Show();
+
+            return Result.Succeeded;
+        }
+    }
 }

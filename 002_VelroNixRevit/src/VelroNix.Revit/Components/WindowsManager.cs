@@ -14,6 +14,7 @@ namespace VelroNix.Revit.Components
         private static PushButton _logout;
         private static PushButton _vincularProjeto;
         private static PushButton _desvincularProjeto;
+        private static PushButton _orcamento;
 
         public static void CreateRibbon( UIControlledApplication application )
         {
@@ -24,6 +25,7 @@ namespace VelroNix.Revit.Components
             _logout = CriaBotao( panel, "Logout", typeof( LogoutCommand ) );
             _vincularProjeto = CriaBotao( panel, "Vincular projeto", typeof( VincularProjetoCommand ) );
             _desvincularProjeto = CriaBotao( panel, "Desvincular projeto", typeof( DesvincularProjetoCommand ) );
+            _orcamento = CriaBotao( panel, "Orçamento", typeof( OrcamentoCommand ) );
 
             HandleButtonVisibility();
         }
@@ -37,6 +39,7 @@ namespace VelroNix.Revit.Components
             _logout.Visible = autenticado;
             _vincularProjeto.Visible = autenticado && !vinculado;
             _desvincularProjeto.Visible = vinculado;
+            _orcamento.Visible = autenticado && vinculado;
         }
 
         private static PushButton CriaBotao( RibbonPanel panel, string texto, Type comando )
