@@ -111,55 +111,64 @@ namespace Autodesk.Revit.DB
             _evaluator.Evaluate(parameter.AsString() ?? "", _ruleString, _caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
     }
 
-    public class FilterIntegerRule : FilterRule
+    public abstract class FilterNumericValueRule : FilterRule
     {
         private readonly FilterNumericRuleEvaluator _evaluator;
+
+        protected FilterNumericValueRule(ParameterValueProvider valueProvider, FilterNumericRuleEvaluator evaluator, StorageType storageType)
+            : base(valueProvider, storageType)
+        {
+            _evaluator = evaluator;
+        }
+
+        protected override bool Compares(Parameter parameter) => _evaluator.Evaluate(Comparison(parameter));
+
+        protected abstract int Comparison(Parameter parameter);
+    }
+
+    public class FilterIntegerRule : FilterNumericValueRule
+    {
         private readonly int _ruleValue;
 
         public FilterIntegerRule(ParameterValueProvider valueProvider, FilterNumericRuleEvaluator evaluator, int ruleValue)
-            : base(valueProvider, StorageType.Integer)
+            : base(valueProvider, evaluator, StorageType.Integer)
         {
-            _evaluator = evaluator;
             _ruleValue = ruleValue;
         }
 
-        protected override bool Compares(Parameter parameter) => _evaluator.Evaluate(parameter.AsInteger().CompareTo(_ruleValue));
+        protected override int Comparison(Parameter parameter) => parameter.AsInteger().CompareTo(_ruleValue);
     }
 
-    public class FilterDoubleRule : FilterRule
+    public class FilterDoubleRule : FilterNumericValueRule
     {
-        private readonly FilterNumericRuleEvaluator _evaluator;
         private readonly double _ruleValue;
         private readonly double _epsilon;
 
         public FilterDoubleRule(ParameterValueProvider valueProvider, FilterNumericRuleEvaluator evaluator, double ruleValue, double epsilon)
-            : base(valueProvider, StorageType.Double)
+            : base(valueProvider, evaluator, StorageType.Double)
         {
-            _evaluator = evaluator;
             _ruleValue = ruleValue;
             _epsilon = epsilon;
         }
 
-        protected override bool Compares(Parameter parameter)
+        protected override int Comparison(Parameter parameter)
         {
             var diferenca = parameter.AsDouble() - _ruleValue;
-            return _evaluator.Evaluate(Math.Abs(diferenca) <= _epsilon ? 0 : Math.Sign(diferenca));
+            return Math.Abs(diferenca) <= _epsilon ? 0 : Math.Sign(diferenca);
         }
     }
 
-    public class FilterElementIdRule : FilterRule
+    public class FilterElementIdRule : FilterNumericValueRule
     {
-        private readonly FilterNumericRuleEvaluator _evaluator;
         private readonly ElementId _ruleValue;
 
         public FilterElementIdRule(ParameterValueProvider valueProvider, FilterNumericRuleEvaluator evaluator, ElementId ruleValue)
-            : base(valueProvider, StorageType.ElementId)
+            : base(valueProvider, evaluator, StorageType.ElementId)
         {
-            _evaluator = evaluator;
             _ruleValue = ruleValue;
         }
 
-        protected override bool Compares(Parameter parameter) => _evaluator.Evaluate(parameter.AsElementId().IntegerValue.CompareTo(_ruleValue.IntegerValue));
+        protected override int Comparison(Parameter parameter) => parameter.AsElementId().IntegerValue.CompareTo(_ruleValue.IntegerValue);
     }
 
     public static class ParameterFilterRuleFactory
