@@ -31,9 +31,10 @@ namespace VelroNix.Revit.Components
 
         protected void AdicionaCampo( string rotulo, Control campo )
         {
+            var linha = _campos.Controls.Count;
             campo.Width = 260;
-            _campos.Controls.Add( new Label { Text = rotulo, AutoSize = true, Anchor = AnchorStyles.Left }, 0, _campos.Controls.Count );
-            _campos.Controls.Add( campo, 1, _campos.Controls.Count - 1 );
+            _campos.Controls.Add( new Label { Text = rotulo, AutoSize = true, Anchor = AnchorStyles.Left }, 0, linha );
+            _campos.Controls.Add( campo, 1, linha );
         }
 
         protected async void Executa( Func<Task> acao )
