@@ -94,8 +94,6 @@ namespace Autodesk.Revit.DB
 
         public string TypeId { get; }
 
-        public override bool Equals(object obj) => obj is ForgeTypeId other && other.TypeId == TypeId;
-        public override int GetHashCode() => TypeId.GetHashCode();
         public override string ToString() => TypeId;
     }
 
