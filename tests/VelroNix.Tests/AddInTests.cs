@@ -33,6 +33,7 @@ namespace VelroNix.Tests
             Directory.CreateDirectory(Path.Combine(Contexto.AddInsPath, "VelroNix"));
             File.WriteAllText(Path.Combine(Contexto.AddInsPath, "VelroNix", "versao.txt"), "2.0.1");
             Authenticator.LogOut();
+            Contexto.Configura(null); // TodosProjetos keeps the folder it is first made with: the test's Addins folder, as in Revit
             RepositoryContext.TodosProjetos.CarregaProjetoAtual(Guid.NewGuid().ToString()).Wait(); // as in a new Revit session: no document, no project
             new App().OnStartup(_application);
         }
