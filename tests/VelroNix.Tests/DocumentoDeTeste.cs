@@ -25,7 +25,7 @@ namespace VelroNix.Tests
 
             var tipoDeParede = document.Add(new WallType(400, "Parede 15cm", paredes, Metros(Largura, "Largura", 0.15)));
             document.Add(new Wall(401, "Parede 15cm", paredes, tipoDeParede, Metros(Comprimento, "Comprimento", 5), MetrosQuadrados(15), Texto("Externa"), Nivel(terreo)));
-            document.Add(new Wall(402, "Parede 15cm", paredes, tipoDeParede, Metros(Comprimento, "Comprimento", 3), MetrosQuadrados(9), Texto("Interna"), Nivel(terreo)));
+            document.Add(new Wall(402, "Parede 15cm", paredes, tipoDeParede, Metros(Comprimento, "Comprimento", 3), MetrosQuadrados(9), Texto("Interna"), Nivel(null)));
             document.Add(new Wall(403, "Parede 15cm", paredes, tipoDeParede, Metros(Comprimento, "Comprimento", 4), MetrosQuadrados(12), Texto("Externa"), Nivel(superior)));
 
             var tipoDePorta = document.Add(new FamilySymbol(410, "Porta 80x210", portas, Metros(Largura, "Largura", 0.8)));
@@ -57,6 +57,6 @@ namespace VelroNix.Tests
             new Parameter(Comentarios, new Definition("Comentários", ParameterType.Text), StorageType.String, valor);
 
         private static Parameter Nivel(Element nivel) =>
-            new Parameter(NivelBase, new Definition("Nível base", ParameterType.Invalid), StorageType.ElementId, nivel.Id);
+            new Parameter(NivelBase, new Definition("Nível base", ParameterType.Invalid), StorageType.ElementId, nivel?.Id ?? ElementId.InvalidElementId);
     }
 }

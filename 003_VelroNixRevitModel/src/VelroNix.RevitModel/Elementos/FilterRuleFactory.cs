@@ -45,7 +45,7 @@ namespace VelroNix.RevitModel.Elementos
 
         private static FilterRule CreateFilterElementIdRule(Filtro filtro, Document document, HashSet<Parameter> parameters)
         {
-            var element = parameters.ToList().Select(parameter1 => document.GetElement(parameter1.AsElementId())).FirstOrDefault(FiltroElementId(filtro));
+            var element = parameters.ToList().Select(parameter1 => document.GetElement(parameter1.AsElementId())).Where(element1 => element1 != null).FirstOrDefault(FiltroElementId(filtro));
 
             if (element == null)
                 return DummyFilterElementIdRule(filtro);
