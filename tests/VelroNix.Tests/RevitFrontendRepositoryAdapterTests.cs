@@ -89,6 +89,9 @@ namespace VelroNix.Tests
             var formula = JObject.Parse(_adapter.GetFormulaComExpressaoTraduzida(Formula("[A] * [B] + 1", parametros)));
 
             Assert.Equal("Comprimento * Área + 1", (string)formula["expressao"]);
+
+            var sobrepostos = new Dictionary<string, object> { [Comprimento.ToString()] = "x", [Area.ToString()] = "x2" };
+            Assert.Equal("Comprimento * Área", (string)JObject.Parse(_adapter.GetFormulaComExpressaoTraduzida(Formula("x * x2", sobrepostos)))["expressao"]);
         }
     }
 }

@@ -18,6 +18,7 @@ namespace VelroNix.RevitModel.QuantitativosPorFormula
                 _todosElementos.PorCategoria(formula.CategoriaId, Enumerable.Empty<Filtro>())
                     .First().Parametros
                     .Where(p => formula.Parametros.ContainsKey(p.Id))
+                    .OrderByDescending(p => formula.Parametros[p.Id].Length)
                     .Aggregate(formula.Expressao,
                         (expressao, parametro) =>
                         {
