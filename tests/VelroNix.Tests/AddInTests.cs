@@ -69,6 +69,11 @@ namespace VelroNix.Tests
             await Assert.ThrowsAsync<CredenciaisInvalidasException>(() => Authenticator.LogIn("construtora", "ana", "errada"));
             Assert.False(Authenticator.IsAuthenticate());
             await Authenticator.LogIn("construtora", "ana", "senha123");
+            var configuracao = (System.Configuration.ApplicationSettingsBase)typeof(App).Assembly.GetType("VelroNix.Revit.Properties.Settings").GetProperty("Default").GetValue(null);
+            Assert.DoesNotContain("senha123", (string)configuracao["Senha"]); // user.config holds it encrypted
+            Assert.Equal("senha123", configuracao.GetType().GetProperty("Senha").GetValue(configuracao));
+            configuracao["Senha"] = "senha123"; // as saved in plain text before
+            Assert.Equal("senha123", configuracao.GetType().GetProperty("Senha").GetValue(configuracao));
             WindowsManager.HandleButtonVisibility();
             Assert.Equal(Visiveis(login: false, logout: true, vincular: true, desvincular: false), Ribbon());
             Abre(Cria("doc-orcamento"));

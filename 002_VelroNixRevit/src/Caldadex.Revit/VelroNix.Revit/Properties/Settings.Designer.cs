@@ -1,3 +1,7 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
 namespace VelroNix.Revit.Properties
 {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
@@ -52,11 +56,27 @@ namespace VelroNix.Revit.Properties
         {
             get
             {
-                return ((string)(this["Senha"]));
+                return Decifra((string)(this["Senha"]));
             }
             set
             {
-                this["Senha"] = value;
+                this["Senha"] = Cifra(value);
+            }
+        }
+
+        // Senha is kept in user.config encrypted for the current user (DPAPI); one saved before in plain text is read as it is.
+        private static string Cifra(string senha) =>
+            string.IsNullOrEmpty(senha) ? senha : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(senha), null, DataProtectionScope.CurrentUser));
+
+        private static string Decifra(string senha)
+        {
+            try
+            {
+                return string.IsNullOrEmpty(senha) ? senha : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(senha), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception exception) when (exception is FormatException || exception is CryptographicException)
+            {
+                return senha;
             }
         }
 
