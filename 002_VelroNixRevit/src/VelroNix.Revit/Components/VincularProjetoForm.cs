@@ -13,6 +13,7 @@ namespace VelroNix.Revit.Components
     {
         private readonly ComboBox _obras = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Nome" };
         private readonly ComboBox _unidadesConstrutivas = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Nome" };
+        private int _cargaDasUnidadesConstrutivas;
 
         public VincularProjetoForm() : base( "VelroNix - Vincular projeto", "Salvar" )
         {
@@ -30,11 +31,12 @@ namespace VelroNix.Revit.Components
 
         private async Task CarregaUnidadesConstrutivas()
         {
+            var carga = ++_cargaDasUnidadesConstrutivas;
             _unidadesConstrutivas.Items.Clear();
 
             var unidadesConstrutivas = await RepositoryContext.TodasUnidadesConstrutivas.Exitentes( ( (Obra)_obras.SelectedItem ).Id );
 
-            _unidadesConstrutivas.Items.AddRange( unidadesConstrutivas.ToArray<object>() );
+            if( carga == _cargaDasUnidadesConstrutivas ) _unidadesConstrutivas.Items.AddRange( unidadesConstrutivas.ToArray<object>() );
         }
 
         protected override async Task Salva()
