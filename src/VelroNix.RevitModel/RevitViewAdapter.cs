@@ -9,13 +9,13 @@ namespace VelroNix.RevitModel
 {
     /// <summary>
     /// Classe que abstrai os dados do FrontEnd para modelos de dados do Revit e recursos da API do Revit para
-    /// visualiza??o dos dados no Revit sob demanda.
+    /// visualização dos dados no Revit sob demanda.
     /// </summary>
     /// <example>
     /// <code>
     /// dynamic regrasQuantificacao = JsonConvert.DeserializeObject(regras);
     /// </code>
-    /// Formato esperado do array de regras de quantifica??o:
+    /// Formato esperado do array de regras de quantificação:
     /// <code>
     /// [
     ///   {
@@ -45,7 +45,7 @@ namespace VelroNix.RevitModel
         }
 
         /// <summary>
-        /// Converte os par?metros para os tipos de dados da API do Revit e comanda as visualiza??es no Revit.
+        /// Converte os parâmetros para os tipos de dados da API do Revit e comanda as visualizações no Revit.
         /// </summary>
         public void VisualizaElementosQuantificados(IEnumerable<dynamic>? regrasFrontEnd)
         {

@@ -21,7 +21,7 @@ namespace VelroNix.RevitModel.RevitAdapters
         }
 
         /// <summary>
-        /// Busca a lista de unidades de medida dos par?metros com base no <see cref="Parameter"/>.
+        /// Busca a lista de unidades de medida dos parâmetros com base no <see cref="Parameter"/>.
         /// </summary>
         public IEnumerable<string> BuscaListaDeUnidadesDeMedida()
         {

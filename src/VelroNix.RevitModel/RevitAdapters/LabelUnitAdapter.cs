@@ -12,7 +12,7 @@ namespace VelroNix.RevitModel.RevitAdapters
         }
 
         /// <summary>
-        /// Retorna o r?tulo de a unidade de medida do <see cref="Parameter"/>
+        /// Retorna o rótulo de a unidade de medida do <see cref="Parameter"/>
         /// </summary>
         public string BuscaLabelDaUnidadeDeMedida()
         {

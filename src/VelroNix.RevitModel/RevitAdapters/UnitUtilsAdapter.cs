@@ -13,7 +13,7 @@ namespace VelroNix.RevitModel.RevitAdapters
         }
 
         /// <summary>
-        /// Realiza a convers?o dos valores internos do Revit (armazenado em p?s) para decimal.
+        /// Realiza a conversão dos valores internos do Revit (armazenado em pés) para decimal.
         /// </summary>
         public decimal ConverteValoresInternosDecimal()
         {
