@@ -45,7 +45,7 @@ namespace VelroNix.RevitModel.Elementos
 
         private static FilterRule CreateFilterElementIdRule(Filtro filtro, Document document, HashSet<Parameter> parameters)
         {
-            var element = parameters.ToList().Select(parameter1 => document.GetElement(parameter1.AsElementId())).Where(element1 => element1 != null).FirstOrDefault(FiltroElementId(filtro));
+            var element = parameters.ToList().Select(parameter => document.GetElement(parameter.AsElementId())).Where(parameterElement => parameterElement != null).FirstOrDefault(FiltroElementId(filtro));
 
             if (element == null)
                 return DummyFilterElementIdRule(filtro);
@@ -65,29 +65,29 @@ namespace VelroNix.RevitModel.Elementos
             switch (filtro.Operador)
             {
                 case Operador.Igual:
-                    return parameter2 => parameter2.Name.ToLower().Equals(valorDoFiltroMinusculo);
+                    return element => element.Name.ToLower().Equals(valorDoFiltroMinusculo);
                 case Operador.ComecaCom:
-                    return parameter2 => parameter2.Name.ToLower().StartsWith(valorDoFiltroMinusculo);
+                    return element => element.Name.ToLower().StartsWith(valorDoFiltroMinusculo);
                 case Operador.NaoComecaCom:
-                    return parameter2 => parameter2.Name.ToLower().StartsWith(valorDoFiltroMinusculo);
+                    return element => element.Name.ToLower().StartsWith(valorDoFiltroMinusculo);
                 case Operador.Contem:
-                    return parameter2 => parameter2.Name.ToLower().Contains(valorDoFiltroMinusculo);
+                    return element => element.Name.ToLower().Contains(valorDoFiltroMinusculo);
                 case Operador.NaoContem:
-                    return parameter2 => parameter2.Name.ToLower().Contains(valorDoFiltroMinusculo);
+                    return element => element.Name.ToLower().Contains(valorDoFiltroMinusculo);
                 case Operador.TerminaCom:
-                    return parameter2 => parameter2.Name.ToLower().EndsWith(valorDoFiltroMinusculo);
+                    return element => element.Name.ToLower().EndsWith(valorDoFiltroMinusculo);
                 case Operador.NaoTerminaCom:
-                    return parameter2 => parameter2.Name.ToLower().EndsWith(valorDoFiltroMinusculo);
+                    return element => element.Name.ToLower().EndsWith(valorDoFiltroMinusculo);
                 case Operador.Diferente:
-                    return parameter2 => parameter2.Name.ToLower().Equals(valorDoFiltroMinusculo);
+                    return element => element.Name.ToLower().Equals(valorDoFiltroMinusculo);
                 case Operador.MaiorQue:
-                    return parameter2 => parameter2.Name.ToLower().Length > valorDoFiltroMinusculo.Length;
+                    return element => element.Name.ToLower().Length > valorDoFiltroMinusculo.Length;
                 case Operador.MaiorQueOrIgual:
-                    return parameter2 => parameter2.Name.ToLower().Length >= valorDoFiltroMinusculo.Length;
+                    return element => element.Name.ToLower().Length >= valorDoFiltroMinusculo.Length;
                 case Operador.MenorQue:
-                    return parameter2 => parameter2.Name.ToLower().Length < valorDoFiltroMinusculo.Length;
+                    return element => element.Name.ToLower().Length < valorDoFiltroMinusculo.Length;
                 case Operador.MenorQueOrIgual:
-                    return parameter2 => parameter2.Name.ToLower().Length <= valorDoFiltroMinusculo.Length;
+                    return element => element.Name.ToLower().Length <= valorDoFiltroMinusculo.Length;
                 default:
                     throw new ArgumentOutOfRangeException();
             }
