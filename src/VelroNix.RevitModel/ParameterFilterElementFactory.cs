@@ -9,7 +9,7 @@ namespace VelroNix.RevitModel
     [Transaction(TransactionMode.Manual)]
     public class ParameterFilterElementFactory
     {
-        private const string ParameterfilterelementVelronix = "ParameterFilterElement-VelroNix";
+        private const string ParameterFilterElementVelroNix = "ParameterFilterElement-VelroNix";
         private readonly Document _document;
 
         public ParameterFilterElementFactory(Document document)
@@ -28,7 +28,7 @@ namespace VelroNix.RevitModel
 
                     parameterFilterElement = ParameterFilterElement.Create(
                         _document,
-                        ParameterfilterelementVelronix + $"-{Guid.NewGuid().ToString()}",
+                        ParameterFilterElementVelroNix + $"-{Guid.NewGuid()}",
                         new List<ElementId>()
                         {
                             new ElementId(idCategoria)

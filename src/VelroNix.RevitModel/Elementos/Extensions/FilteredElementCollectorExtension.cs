@@ -11,15 +11,15 @@ namespace VelroNix.RevitModel.Elementos.Extensions
         {
             filtros.Select(filtro =>
             {
-                var parameters = UmParameterCom(idCategoria, filtro.IdParametroDoFiltro, document);
-                var firstOrDefault = parameters.FirstOrDefault();
+                var parameters = ParametersCom(idCategoria, filtro.IdParametroDoFiltro, document);
+                var parameter = parameters.FirstOrDefault();
 
-                if (firstOrDefault != null)
+                if (parameter != null)
                 {
-                    return ParameterFilterFactory.Create(filtro, firstOrDefault, document, parameters);
+                    return ParameterFilterFactory.Create(filtro, parameter, document, parameters);
                 }
                 return null;
-            }).Where(filtro => filtro != null).ToList().ForEach(elementParameterFilter =>
+            }).Where(elementParameterFilter => elementParameterFilter != null).ToList().ForEach(elementParameterFilter =>
                 {
                     filteredElementCollector.WherePasses(elementParameterFilter);
                 });
@@ -27,7 +27,7 @@ namespace VelroNix.RevitModel.Elementos.Extensions
             return filteredElementCollector;
         }
 
-        private static HashSet<Parameter> UmParameterCom(int idCategoria, int idParametroDoFiltro, Document document)
+        private static HashSet<Parameter> ParametersCom(int idCategoria, int idParametroDoFiltro, Document document)
         {
             return new TodosParametros(document, new TodosElementos(document)).OpcoesParaParametroDoTipoElementId(idCategoria, idParametroDoFiltro);
         }
