@@ -16,7 +16,7 @@ namespace VelroNix.Revit.Helper
     {
         private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
-        private static void HandleAuthException(DomainException e)
+        private static void HandleDomainException(DomainException e)
         {
             MessageBox.Show( e.Message );
         }
@@ -44,9 +44,9 @@ namespace VelroNix.Revit.Helper
                 return;
             }
 
-            if(exception is DomainException authException)
+            if(exception is DomainException domainException)
             {
-                HandleAuthException( authException );
+                HandleDomainException( domainException );
                 return;
             }
 
@@ -63,7 +63,7 @@ namespace VelroNix.Revit.Helper
             ValidationResults = validationResults;
         }
 
-        public new IReadOnlyList<ValidationResult> ValidationResults { get; }
+        public IReadOnlyList<ValidationResult> ValidationResults { get; }
 
         public override string Message => ValidationResults.First().ErrorMessage;
     }
