@@ -81,7 +81,6 @@ namespace VelroNix.RevitModel
         private static FormulaModel CriaFormula(dynamic formulaFrontEnd)
         {
             Dictionary<int, string> parametrosNumericosSelecionados = (formulaFrontEnd["Parametros"] as Dictionary<string, object> ?? new Dictionary<string, object>())
-                .Select(parametro => parametro)
                 .ToDictionary(parametro => int.Parse(parametro.Key), parametro => parametro.Value.ToString());
 
             return new FormulaModel

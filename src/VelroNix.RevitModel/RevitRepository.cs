@@ -1,6 +1,5 @@
 using Autodesk.Revit.DB;
 
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -22,7 +21,7 @@ namespace VelroNix.RevitModel
         private static ElementId CreateElementId(int id)
         {
             #pragma warning disable CS0618
-            return new ElementId(Convert.ToInt32(id));
+            return new ElementId(id);
             #pragma warning restore CS0618
         }
     }

@@ -30,7 +30,7 @@ namespace VelroNix.RevitModel.Elementos
         {
             unchecked
             {
-                var hashCode = (int) IdParametroDoFiltro;
+                var hashCode = IdParametroDoFiltro;
                 hashCode = (hashCode * 397) ^ (int) Operador;
                 hashCode = (hashCode * 397) ^ (Valor != null ? Valor.GetHashCode() : 0);
                 return hashCode;

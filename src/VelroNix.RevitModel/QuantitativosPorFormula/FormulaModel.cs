@@ -19,10 +19,9 @@ namespace VelroNix.RevitModel.QuantitativosPorFormula
         [JsonIgnore]
         public Dictionary<int, string> ParametrosNormalizados =>
             Parametros
-                .Select(parametro => parametro)
                 .ToDictionary(
                     parametro => parametro.Key,
-                    parametro => StringExtension.RemoveCaracteresEspeciais(StringExtension.RemoveAcentuacao(parametro.Value.ToString().ToLower().AddUnderscores())));
+                    parametro => StringExtension.RemoveCaracteresEspeciais(StringExtension.RemoveAcentuacao(parametro.Value.ToLower().AddUnderscores())));
 
         [JsonIgnore]
         public string ExpressaoMatematicaTraduzida =>
