@@ -17,13 +17,13 @@ public static class RepositoryContext
     private static string _allAddInPath;
     private static string _apiUrl;
 
-    public static Autodesk.Revit.DB.Document Document;
+    public static Document Document;
     private static string AddInPath => $"{_allAddInPath}/VelroNix";
 
-    private static readonly Lazy<VelroNix.Model.Projetos.TodosProjetos> TodosProjetosLazy =
-        new Lazy<VelroNix.Model.Projetos.TodosProjetos>(() => new VelroNix.Model.Projetos.TodosProjetos(AddInPath));
+    private static readonly Lazy<TodosProjetos> TodosProjetosLazy =
+        new Lazy<TodosProjetos>(() => new TodosProjetos(AddInPath));
 
-    public static VelroNix.Model.Projetos.TodosProjetos TodosProjetos => TodosProjetosLazy.Value;
+    public static TodosProjetos TodosProjetos => TodosProjetosLazy.Value;
     
     private static readonly Lazy<VersaoRepository> VersaoRepositoryLazy =
         new Lazy<VersaoRepository>(() => new VersaoRepository(AddInPath));
@@ -60,7 +60,7 @@ public static class RepositoryContext
         _password = config.Password;
     }
 
-    public static void ConfigureDocument(Autodesk.Revit.DB.Document document)
+    public static void ConfigureDocument(Document document)
     {
         Document = document;
     }
