@@ -10,9 +10,7 @@ namespace VelroNix.Revit.Helper
         {
             InitializeComponent();
 
-            var cefSharpBrowserAdapter = new CefSharpBrowserAdapter(Browser, address);
-
-            cefSharpBrowserAdapter.ConfiguraBrowser();
+            new CefSharpBrowserAdapter(Browser, address).ConfiguraBrowser();
         }
     }
 }

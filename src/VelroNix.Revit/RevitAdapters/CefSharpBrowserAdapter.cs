@@ -30,12 +30,10 @@ namespace VelroNix.Revit.RevitAdapters
 
         private string InicializaBasePath()
         {
-            var browserSettings = new BrowserSettings()
+            _browser.BrowserSettings = new BrowserSettings()
             {
                 FileAccessFromFileUrls = CefState.Enabled
             };
-
-            _browser.BrowserSettings = browserSettings;
 
             var basePath = "localresource";           
 

@@ -17,8 +17,7 @@ namespace VelroNix.RevitModel.RevitAdapters
         /// </summary>
         public decimal ConverteValoresInternosDecimal()
         {
-            var valor = UnitUtils.ConvertFromInternalUnits(_parameter.AsDouble(), _parameter.GetUnitTypeId());
-            return (decimal)valor;
+            return (decimal)UnitUtils.ConvertFromInternalUnits(_parameter.AsDouble(), _parameter.GetUnitTypeId());
         }
 
         /// <summary>
