@@ -1,6 +1,6 @@
-namespace VelroNix.Revit.RevitAdapters
+namespace VelroNix.Revit.Helper
 {
-    public class Viewer
+    public partial class Viewer
     {
         public class RevitData
         {
