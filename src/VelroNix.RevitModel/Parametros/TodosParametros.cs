@@ -44,11 +44,11 @@ namespace VelroNix.RevitModel.Parametros
                 .SelectMany(element => element.GetOrderedParameters().ToList())
                 .First(parameter => parameter.Id.IntegerValue == idParametro);
 
-        public HashSet<Parameter> OpcoesParaParametroDoTipoElementId(int idCategoria, int idParametroParaQuantificacao) =>
+        public HashSet<Parameter> OpcoesParaParametroDoTipoElementId(int idCategoria, int idParametroDoFiltro) =>
             new FilteredElementCollector(Document)
                 .OfCategoryId(new ElementId(idCategoria))
                 .SelectMany(element => element.Parameters.Cast<Parameter>().ToList())
-                .Where(parameter => parameter.Id.IntegerValue == idParametroParaQuantificacao)
+                .Where(parameter => parameter.Id.IntegerValue == idParametroDoFiltro)
                 .Distinct(new ParameterEqualityComparer())
                 .ToHashSet();
 
