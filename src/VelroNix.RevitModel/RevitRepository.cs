@@ -16,13 +16,7 @@ namespace VelroNix.RevitModel
         }
         protected IEnumerable<Element> GetElementosPor(int idCategoria)
         {
-            return FilteredElementCollector.OfCategoryId(CreateElementId(idCategoria)).ToList();
-        }
-        private static ElementId CreateElementId(int id)
-        {
-            #pragma warning disable CS0618
-            return new ElementId(id);
-            #pragma warning restore CS0618
+            return FilteredElementCollector.OfCategoryId(idCategoria).ToList();
         }
     }
 }
